@@ -40,9 +40,9 @@ public class BossLeftArm : MonoBehaviour
 
     void Update()
     {
-        // While the boss is casting, the coroutines move the arm, so the follow step is skipped
-        // here.
-        if (bossScript.cast == false)
+        // While the boss is casting, or once the arm falls, the coroutines move the arm, so the
+        // follow step is skipped here.
+        if (bossScript.cast == false && once1 == false)
         {
             // When the boss is slow (rounded |x velocity| up to 2), the arm follows at a fixed 2
             // units/s. Otherwise it moves at 0.9 times the boss speed, for example 10 → 9 units/s.

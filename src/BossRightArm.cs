@@ -71,8 +71,8 @@ public class BossRightArm : MonoBehaviour
 	/// </summary>
 	void Update ()
 	{
-		// If the boss is not casting a spell employ the following
-		if (bossScript.cast == false)
+		// If the boss is not casting a spell and the hand is not falling employ the following
+		if (bossScript.cast == false && once1 == false)
 		{
 			// Mathf.Round rounds halves to even, so boss speeds up to 2.5 in size count as slow
 			// and get the fixed 2 units/s. Above that the hand follows at 90% of the boss speed.
@@ -133,6 +133,7 @@ public class BossRightArm : MonoBehaviour
 	// Coroutine that makes the right hand travel downwards until it is out of sight, once it is out of sight, the hand is then destroyed
 	IEnumerator Down()
 	{
+		FindObjectOfType<AudioManager>().Play("Broke");
 		// While the hand has not reached the -8 boundary employ the following
 		while (transform.position.y != -8f)
 		{
