@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's 2D physics. It is not Unity: simulated bodies fall under gravity
-// and are stopped by solid colliders that have no simulated body (the ground); overlapping box
-// colliders get the trigger or collision messages while one of the two has a simulated body.
+// and are stopped by solid colliders that have no simulated body (the ground), coming to rest on
+// top of them; overlapping box colliders get the trigger or collision messages while one of the
+// two has a simulated body.
 // Axis-aligned boxes only: no layers, rotation, scale or friction.
 using System;
 using System.Collections.Generic;
@@ -100,7 +101,9 @@ namespace UnityEngine
             {
                 float side = p.y < g.y ? -1 : 1;
                 rb.transform.position = new Vector3(p.x, p.y + side * o.y, p.z);
-                if (rb.velocity.y * side < 0) rb.velocity.y = 0;
+                // A body that lands on top comes to rest there, so it stands rather than slides.
+                if (side > 0) rb.velocity = new Vector2(0, 0);
+                else if (rb.velocity.y > 0) rb.velocity.y = 0;
             }
         }
 
