@@ -19,7 +19,7 @@ namespace UnityEngine
 
         // Seconds since the scene started, as of the current frame.
         public static double time;
-        public static int frameCount;
+        static int frameCount;
         // Set by Application.Quit; Run stops there.
         public static bool quit;
 
@@ -58,7 +58,8 @@ namespace UnityEngine
                 Send(mb, "Start");
             }
             Physics2D.Step();
-            foreach (MonoBehaviour mb in Behaviours()) Send(mb, "Update");
+            // What physics spawned this frame starts on the next one, before its first Update.
+            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Send(mb, "Update");
             foreach (Routine r in routines.ToList())
             {
                 if (!r.stopped && r.Ready()) r.Advance();
