@@ -54,7 +54,7 @@ public class EnemyTests : SceneTest
     public void BatChasesThePlayerInRangeAndHitsWithKnockback()
     {
         Level();
-        dynamic bat = Foe<EnemyBat>(3, Floor + 0.5f, 5);
+        Foe<EnemyBat>(3, Floor + 0.5f, 5);
         dynamic asleep = Foe<EnemyBat>(12, Floor + 0.5f, 5);
         AssertHitFromTheRight(4);
         Assert.Equal(12, ((EnemyBat)asleep).transform.position.x);
@@ -68,7 +68,7 @@ public class EnemyTests : SceneTest
     public void MummyWalksToThePlayerWithinItsBordersAndHitsWithKnockback()
     {
         Level();
-        dynamic mummy = Foe<EnemyMummy>(3, Floor, 5);
+        Foe<EnemyMummy>(3, Floor, 5);
         dynamic held = Foe<EnemyMummy>(8, Floor, 10);
         held.xMinBorder = 7;
         AssertHitFromTheRight(4);
