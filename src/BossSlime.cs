@@ -68,9 +68,9 @@ public class BossSlime : MonoBehaviour
 
         if(BossGround && kd <= 0 && !Atacking && !Die)
         {
-            // Hop speed is the gap in absolute x times 1.5: player at x=6, boss at x=2 gives 6.
+            // Hop speed is the gap in x times 1.5: player at x=6, boss at x=2 gives 6.
             // The sign is set below from which side the player is on.
-            velocity = (Mathf.Abs(target.transform.position.x) - Mathf.Abs(transform.position.x)) * 1.5f;
+            velocity = (target.transform.position.x - transform.position.x) * 1.5f;
             if(target.transform.position.x > transform.position.x)
             {
                 rb2d.velocity = new Vector2(Mathf.Abs(velocity), 15);
@@ -209,7 +209,7 @@ public class BossSlime : MonoBehaviour
         FindObjectOfType<AudioManager>().Play("PlayerDeath");
         // Setting Die first stops the coroutine starting again on later frames.
         Die = true;
-        rb2d.simulated = true;
+        rb2d.simulated = false;
         anim.SetBool("Die", true);
         yield return new WaitForSeconds(2f);
         Destroy(this.gameObject);

@@ -165,9 +165,7 @@ public class EnemyBat : MonoBehaviour
     void RangeCheck()
     {
         distance = Vector3.Distance(transform.position, target.transform.position);
-        // This compares absolute heights, not a signed difference, so mirrored heights above and
-        // below y = 0 count as level, e.g. y = 2 and y = -2 give 0.
-        distanceY = Mathf.Abs(transform.position.y) - Mathf.Abs(target.transform.position.y);
+        distanceY = transform.position.y - target.transform.position.y;
         if (distance < wakeRange && Mathf.Abs(distanceY) < 3)
         {
             transform.position = Vector3.MoveTowards(transform.position, targetPos, Time.deltaTime * speed);

@@ -17,7 +17,7 @@ public class EnemyFaton : MonoBehaviour
     void Update()
     {
         distance = Vector3.Distance(transform.position, target.transform.position);
-        distanceY = Mathf.Abs(transform.position.y) - Mathf.Abs(target.transform.position.y);
+        distanceY = transform.position.y - target.transform.position.y;
         // reload counts down from 3 and fires at 1 or less, so shots come about every 2 seconds;
         // it starts at 0, so the first shot is immediate.
         reload -= Time.deltaTime;

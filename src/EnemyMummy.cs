@@ -189,7 +189,7 @@ public class EnemyMummy : MonoBehaviour
     void RangeCheck()
     {
         distance = Vector3.Distance(transform.position, target.transform.position);
-        distanceY = Mathf.Abs(transform.position.y) - Mathf.Abs(target.transform.position.y);
+        distanceY = transform.position.y - target.transform.position.y;
         // The vertical gate is tighter than the bat's 3 because the mummy cannot climb.
         if (distance < wakeRange && Mathf.Abs(distanceY) < 1)
         {

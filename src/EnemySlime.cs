@@ -19,6 +19,7 @@ public class EnemySlime : MonoBehaviour
     private Vector3 targetPos;
     private bool slimeGround;
     private bool Jumping;
+    private bool Woken;
     private float kd;
     bool kbFromR;
     int dmg;
@@ -80,18 +81,22 @@ public class EnemySlime : MonoBehaviour
     void RangeCheck()
     {
         distance = Vector3.Distance(transform.position, target.transform.position);
-        distanceY = Mathf.Abs(transform.position.y) - Mathf.Abs(target.transform.position.y);
+        distanceY = transform.position.y - target.transform.position.y;
         if (distance < wakeRange && Mathf.Abs(distanceY) < 1.4)
         {
-            rb2d.simulated = true;
+            // Physics is only turned on at the first wake, so Reload's pause and the death freeze
+            // keep it off while the player stays in range.
+            if(!Woken)
+            {
+                rb2d.simulated = true;
+                Woken = true;
+            }
             transform.position = new Vector3(transform.position.x, transform.position.y, 2f);
             // Jumps in the last 0.3 s of the cooldown, or at any time after it while grounded; &&
-            // binds tighter than ||.
-            if(kd <= 0.3 && kd > 0 || kd < 0 && slimeGround)
+            // binds tighter than ||. Jumping holds off another jump until this one lands.
+            if(!Jumping && (kd <= 0.3 && kd > 0 || kd < 0 && slimeGround))
             {
-                // As with distanceY, this compares absolute x values, so its sign is only
-                // meaningful when both are on the same side of x = 0.
-                float dis = Mathf.Abs(transform.position.x) - Mathf.Abs(target.position.x);
+                float dis = target.position.x - transform.position.x;
                 // At a border the slime only jumps if the player is within 4 units on the inward
                 // side, so it does not jump into the clamp.
                 if(transform.position.x != xMinBorder && transform.position.x != xMaxBorder)
@@ -118,6 +123,7 @@ public class EnemySlime : MonoBehaviour
     /// </summary>
     IEnumerator Jump()
     {
+        Jumping = true;
         anim.SetBool("Jump", true);
         yield return new WaitForSeconds(0.2f);
         if(!kbFromR)
@@ -134,6 +140,7 @@ public class EnemySlime : MonoBehaviour
         if(coll.gameObject.tag == "Ground")
         {
             slimeGround = true;
+            Jumping = false;
             kd = 1;
             anim.SetBool("Jump", false);
         }

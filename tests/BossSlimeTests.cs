@@ -45,6 +45,14 @@ public class BossSlimeTests : SceneTest
     }
 
     [Fact]
+    public void HopsAcrossTheMiddleTowardAMirroredPlayer()
+    {
+        Level(-4, 4);
+        Engine.Run(2.5f);
+        Assert.True(boss.transform.position.x < 3);
+    }
+
+    [Fact]
     public void LandingOnThePlayerHurtsAndKnocksHimBack()
     {
         Level(0, 2);

@@ -87,6 +87,14 @@ public class EnemyTests : SceneTest
         Engine.Run(1);
         Assert.True(slime.transform.position.y > Floor && slime.transform.position.x < 3);
         AssertHitFromTheRight(3);
+
+        // A touch on the ground pauses it for a second, though the player stays in range.
+        RunUntil(() => slime.transform.position.y == Floor, 1);
+        player.transform.position = new Vector3(slime.transform.position.x - 0.9f, Floor, 0);
+        Engine.Frame();
+        Vector3 rest = slime.transform.position;
+        Engine.Run(0.95f);
+        Assert.True(slime.transform.position == rest);
     }
 
     [Theory]
