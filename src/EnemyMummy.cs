@@ -22,7 +22,7 @@ public class EnemyMummy : MonoBehaviour
     int dmg;
     private float force;
     private Player player;
-    private Rigidbody2D Colide;
+    private Rigidbody2D rb2d;
     private Collider2D Colide2D;
     private Animator anim;
     public GameObject soul;
@@ -32,7 +32,7 @@ public class EnemyMummy : MonoBehaviour
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
-        Colide = gameObject.GetComponent<Rigidbody2D>();
+        rb2d = gameObject.GetComponent<Rigidbody2D>();
         Colide2D = gameObject.GetComponent<Collider2D>();
         anim = gameObject.GetComponent<Animator>();
         target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
@@ -40,7 +40,7 @@ public class EnemyMummy : MonoBehaviour
         curHealth = maxHealth;
         sp = speed;
         // Physics stays off until the mummy moves; Update turns it on whenever speed is non-zero.
-        Colide.simulated = false;
+        rb2d.simulated = false;
     }
     void Update()
     {
@@ -50,9 +50,9 @@ public class EnemyMummy : MonoBehaviour
         }
         if(curHealth == 0)
         {
-            Colide.simulated = false;
+            rb2d.simulated = false;
             Colide2D.isTrigger = true;
-            Colide.gravityScale = 0;
+            rb2d.gravityScale = 0;
             speed = 0;
             Death = true;
         }
@@ -64,17 +64,17 @@ public class EnemyMummy : MonoBehaviour
         // trigger; the bullet trigger still works, but contact damage does not.
         if(speed == 0)
         {
-            Colide.simulated = false;
+            rb2d.simulated = false;
             Colide2D.isTrigger = true;
         }
         else
         {
             Colide2D.isTrigger = false;
-            Colide.simulated = true;
+            rb2d.simulated = true;
         }
         // Clamping x to the borders each frame keeps the mummy on its platform; the position is
         // read from the Rigidbody so that physics movement is kept.
-        transform.position = new Vector2(Mathf.Clamp(Colide.position.x, xMinBorder, xMaxBorder), Colide.position.y);
+        transform.position = new Vector2(Mathf.Clamp(rb2d.position.x, xMinBorder, xMaxBorder), rb2d.position.y);
         if(!Death)
         {
             // Follow plays only if the position changed since last frame, so being stopped by a
