@@ -5,25 +5,25 @@ using UnityEngine;
 /// </summary>
 public class EnemyMeteor : MonoBehaviour
 {
-    private Transform player;
-    private Player pl;
+    private Transform target;
+    private Player player;
     bool kbFromR;
 
     void Start()
     {
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
-        pl = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+        target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
     }
     void Update()
     {
-        transform.position = Vector3.MoveTowards(transform.position, player.position, 1 * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, target.position, 1 * Time.deltaTime);
         
-        if (player.transform.position.x > transform.position.x)
+        if (target.transform.position.x > transform.position.x)
         {
             transform.localScale = new Vector3(1f, 1f, 1f);
             kbFromR = false;
         }
-        if (player.transform.position.x < transform.position.x)
+        if (target.transform.position.x < transform.position.x)
         {
             transform.localScale = new Vector3(-1f, 1f, 1f);
             kbFromR = true;
@@ -40,9 +40,9 @@ public class EnemyMeteor : MonoBehaviour
             Destroy(gameObject);
             // kbFromR is true when the projectile is right of the player, pushing the player away
             // from it.
-            pl.Knockback(kbFromR, 4, 6);
-            pl.kbCount = 0.2f;
-            pl.Damage(1);
+            player.Knockback(kbFromR, 4, 6);
+            player.kbCount = 0.2f;
+            player.Damage(1);
         }
     }
 }
