@@ -22,8 +22,8 @@ public class BossLeftArm : MonoBehaviour
     public int LAtack1;
     public int LAtack2;
     public int LAtack3;
-    private int once;
-    private bool once1;
+    private int spellPhase;
+    private bool descending;
 
     public GameObject Particle;
     public GameObject Splash;
@@ -42,7 +42,7 @@ public class BossLeftArm : MonoBehaviour
     {
         // While the boss is casting, or once the arm falls, the coroutines move the arm, so the
         // follow step is skipped here.
-        if (bossScript.cast == false && once1 == false)
+        if (bossScript.cast == false && descending == false)
         {
             // When the boss is slow (rounded |x velocity| up to 2), the arm follows at a fixed 2
             // units/s. Otherwise it moves at 0.9 times the boss speed, for example 10 → 9 units/s.
@@ -57,33 +57,33 @@ public class BossLeftArm : MonoBehaviour
         }
 
 
-        // once steps 0, 1, 2 and back to 0, so the three attacks only start in that order and each
-        // starts only once per cycle, even while its boss flag stays set.
-        if (bossScript.atack1 && bossScript.leftArm && once == 0)
+        // spellPhase steps 0, 1, 2 and back to 0, so the three attacks only start in that order and
+        // each starts only once per cycle, even while its boss flag stays set.
+        if (bossScript.atack1 && bossScript.leftArm && spellPhase == 0)
         {
             StartCoroutine(Spell1());
-            once = 1;
+            spellPhase = 1;
         }
 
-        if (bossScript.atack2 && bossScript.leftArm && once == 1)
+        if (bossScript.atack2 && bossScript.leftArm && spellPhase == 1)
         {
             StartCoroutine(Spell2());
-            once = 2;
+            spellPhase = 2;
         }
 
-        if (bossScript.atack3 && bossScript.leftArm && once == 2)
+        if (bossScript.atack3 && bossScript.leftArm && spellPhase == 2)
         {
             StartCoroutine(Spell3());
-            once = 0;
+            spellPhase = 0;
             Debug.Log(11);
         }
 
-        // once1 makes sure the fall only starts once. It waits for cast to be false so it does not
-        // start in the middle of an attack.
-        if (bossScript.hp <= bossScript.maxHp / 2 && bossScript.cast == false && once1 == false)
+        // descending makes sure the fall only starts once. It waits for cast to be false so it does
+        // not start in the middle of an attack.
+        if (bossScript.hp <= bossScript.maxHp / 2 && bossScript.cast == false && descending == false)
         {
             StartCoroutine(Down());
-            once1 = true;
+            descending = true;
         }
     }
 

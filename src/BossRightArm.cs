@@ -27,11 +27,11 @@ public class BossRightArm : MonoBehaviour
 	// Assign different numbers and values to the different spell phases
 	public int RAtack1, RAtack2, RAtack3;
 	// Variables that control which phase of spells is allowed to trigger
-	int once;
+	int spellPhase;
 	/// <summary>
 	/// This stays true after the first descent starts, so Down is started only once.
 	/// </summary>
-	bool once1;
+	bool descending;
 	// Variables that reference the particle effects that occur when the hand collides with the ground, the splash effect is only used during spell 3
 	public GameObject Particle, Splash;
 
@@ -66,13 +66,13 @@ public class BossRightArm : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The once counter only advances when the matching attack flag is seen. A later attack flag is
-	/// therefore ignored until the earlier ones have run.
+	/// The spellPhase counter only advances when the matching attack flag is seen. A later attack
+	/// flag is therefore ignored until the earlier ones have run.
 	/// </summary>
 	void Update ()
 	{
 		// If the boss is not casting a spell and the hand is not falling employ the following
-		if (bossScript.cast == false && once1 == false)
+		if (bossScript.cast == false && descending == false)
 		{
 			// Mathf.Round rounds halves to even, so boss speeds up to 2.5 in size count as slow
 			// and get the fixed 2 units/s. Above that the hand follows at 90% of the boss speed.
@@ -91,38 +91,38 @@ public class BossRightArm : MonoBehaviour
 		}
 
 		// If the boss has cast his spell 1 and the right hand does as well and the spell phase is equal to 0 employ the following
-		if (bossScript.atack1 == true && bossScript.rightArm == true && once == 0)
+		if (bossScript.atack1 == true && bossScript.rightArm == true && spellPhase == 0)
 		{
 			// Trigger the spell 1 coroutine
 			StartCoroutine(Spell1());
 			// Advance to the next spell phase
-			once = 1;
+			spellPhase = 1;
 		}
 		// If the boss has cast his spell 2 and the right hand does as well and the spell phase is equal to 1 employ the following
-		if (bossScript.atack2 == true && bossScript.rightArm == true && once == 1)
+		if (bossScript.atack2 == true && bossScript.rightArm == true && spellPhase == 1)
 		{
 			// Trigger the spell 2 coroutine
 			StartCoroutine(Spell2());
 			// Advance to the next spell phase
-			once = 2;
+			spellPhase = 2;
 		}
 		// If the boss has cast his spell 3 and the right hand does as well and the spell phase is equal to 2 employ the following
-		if (bossScript.atack3 == true && bossScript.rightArm == true && once == 2)
+		if (bossScript.atack3 == true && bossScript.rightArm == true && spellPhase == 2)
 		{
 			// Trigger the spell 3 coroutine
 			StartCoroutine(Spell3());
 			// Restart the spell phase sequence
-			once = 0;
+			spellPhase = 0;
 		}
 		// If the boss's health is less than half and the boss is not casting a spell and the hand has not started descending employ the following
-		if (bossScript.hp <= bossScript.maxHp / 2 && bossScript.cast == false && once1 == false)
+		if (bossScript.hp <= bossScript.maxHp / 2 && bossScript.cast == false && descending == false)
 		{
 			// Once the boss's health is below half, the hand is to travel lowered until it is out of sight, then the hand object is destroyed
 			// Placing this coroutine in here, allows it to be triggered once, since most of the if statements within this Update get triggered
 			// extremely quickly, that way, the one trigger cannnot be overrided by another if statement
 			StartCoroutine(Down());
 			// Mark the descent as started so it is only triggered once
-			once1 = true;
+			descending = true;
 		}
 
 
