@@ -18,7 +18,7 @@ public class DialogueManager : MonoBehaviour
 
     public Animator animator;
     Player player;
-    GameObject player1;
+    GameObject playerObject;
 
     private Queue<string> sentences;
 
@@ -27,16 +27,16 @@ public class DialogueManager : MonoBehaviour
     void Start()
     {
         sentences = new Queue<string>();
-        player1 = GameObject.FindGameObjectWithTag("Player");
-        // The scene may have no Player; every later use of player checks player1 first.
-        if(player1 != null)
+        playerObject = GameObject.FindGameObjectWithTag("Player");
+        // The scene may have no Player; every later use of player checks playerObject first.
+        if(playerObject != null)
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
     }
 
     public void StartDialogue(Dialogue dialogue)
     {
         EndDial = false;
-        if(player1 != null)
+        if(playerObject != null)
         {
             player.speed = 0;
             player.Dial = true;
@@ -88,7 +88,7 @@ public class DialogueManager : MonoBehaviour
     public void EndDialogue()
     {
         EndDial = true;
-        if(player1 != null)
+        if(playerObject != null)
         {
             // Gives back a fixed speed of 50, not the speed the player had before.
             player.speed = 50;
