@@ -4,7 +4,7 @@ using GoogleMobileAds.Api;
 using Xunit;
 
 /// <summary>
-/// The jobs that run on time alone: timed removal, the quit at 20 s, and the end of the game.
+/// The scripts that run on time alone: timed removal, the quit at 20 s, and the end of the game.
 /// </summary>
 public class TimingTests : SceneTest
 {
